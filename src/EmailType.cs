@@ -1,0 +1,9 @@
+namespace RSG.Interop.Limelight
+{
+    public enum EmailType
+    {
+        None,
+        Summary,
+        Detail
+    }
+}

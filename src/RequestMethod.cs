@@ -1,0 +1,8 @@
+namespace RSG
+{
+    public enum RequestMethod
+    {
+        Get,
+        Post
+    }
+}
