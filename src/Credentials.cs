@@ -18,14 +18,11 @@ namespace LimelightControls
         {
             try
             {
-                Credentials c = new Credentials();
-
                 XmlSerializer s = new XmlSerializer(typeof(Credentials));
 
                 using (XmlReader reader = XmlReader.Create(path))
                 {
-                    c = (Credentials)s.Deserialize(reader);
-                    return (c);
+                    return ((Credentials)s.Deserialize(reader));
                 }
             }
             catch (Exception)
