@@ -45,8 +45,7 @@ namespace LimelightControls
             // build request
             string function = "/purgeEntitlements";
             PurgeQueryBuilder builder = new PurgeQueryBuilder(RequestMethod.Get, _hostName, _api, _version, function);
-            string res = RunQuery(builder.ToQuery(_apiUserName, _apiSharedKey));
-            return (res);
+            return (RunQuery(builder.ToQuery(_apiUserName, _apiSharedKey)));
         }
 
         public string GetRequestStatus(string requestId)
@@ -59,8 +58,7 @@ namespace LimelightControls
             // build request
             string function = string.Format("/requestStatus/{0}/", requestId);
             PurgeQueryBuilder builder = new PurgeQueryBuilder(RequestMethod.Get, _hostName, _api, _version, function);
-            string res = RunQuery(builder.ToQuery(_apiUserName, _apiSharedKey));
-            return (res);
+            return (RunQuery(builder.ToQuery(_apiUserName, _apiSharedKey)));
         }
 
         public string PostPurgeRequest(EmailType emailType, string emailSubject, string emailTo, string emailCC, string emailBCC, List<PurgeEntry> entries)
@@ -77,8 +75,7 @@ namespace LimelightControls
             // The POST body is built on the builder before ToQuery, so the signed query carries
             // the request entries.
             builder.CreatePurgeRequest(emailType, emailSubject, emailTo, emailCC, emailBCC, entries);
-            string res = RunQuery(builder.ToQuery(_apiUserName, _apiSharedKey));
-            return (res);
+            return (RunQuery(builder.ToQuery(_apiUserName, _apiSharedKey)));
         }
 
         /// <summary>
